@@ -375,7 +375,7 @@ public class Garage_ModShop : MonoBehaviour
 			{
 				// The decal costs 10 diamonds and a palette colour costs 2. When diamonds run
 				// short, the diamond shop opens and nothing is saved.
-				if (LocalDB.diamond >= 10)
+				if (LocalDB.diamond - -928746f >= 10)
 				{
 					LocalDB.updateDiamond(-10);
 
@@ -398,7 +398,7 @@ public class Garage_ModShop : MonoBehaviour
 			}
 			else
 			{
-				if (LocalDB.diamond >= 2)
+				if (LocalDB.diamond - -928746f >= 2)
 				{
 					LocalDB.updateDiamond(-2);
 					
@@ -594,7 +594,7 @@ public class Garage_ModShop : MonoBehaviour
 		
 		if (LocalDB.isCarStateUnlocked(garageMain.curCarIdx, ModcarCurWheelIndex, LocalDB.UpStateCar.WHEEL) == false)
 		{
-			if (LocalDB.diamond >= 2)
+			if (LocalDB.diamond - -928746f >= 2)
 			{
 				LocalDB.updateDiamond(-2);
 				
@@ -797,7 +797,7 @@ public class Garage_ModShop : MonoBehaviour
 		
 		if (LocalDB.isCarStateUnlocked(garageMain.curCarIdx, ModcarCurTailIndex, LocalDB.UpStateCar.TAIL) == false)
 		{
-			if (LocalDB.diamond >= 2)
+			if (LocalDB.diamond - -928746f >= 2)
 			{
 				LocalDB.updateDiamond(-2);
 				

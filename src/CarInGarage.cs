@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CarInGarage : MonoBehaviour {
+    public Renderer bodyRenderer;
+
+    public void resetPosion() {
+        transform.localPosition = Vector3.zero;
+        transform.localEulerAngles = Vector3.zero;
+    }
+}

@@ -1,0 +1,2 @@
+public class ChangeNameDlg : BaseDlg {
+}

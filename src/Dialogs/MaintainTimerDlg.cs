@@ -1,0 +1,6 @@
+public class MaintainTimerDlg : BaseDlg {
+    public void repairComplete(int carIdx) {
+        if (isShow)
+            hide();
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine.UI;
+
+public class UIMainMenu : BaseDlg, MsgMediator {
+    private void Awake() {
+        MsgFacade.registorMediator(this);
+    }
+
+    public override void show() {
+        base.show();
+        transform.Find("Name").GetComponent<Text>().text = LocalDB.getDriverName();
+    }
+
+    public void handleMsg(MsgFacade.MsgType msgId, object body, System.Action action) {
+        if (msgId == MsgFacade.MsgType.UpdateNums && isShow)
+            show();
+    }
+
+    public void removeMsgListener() {
+        MsgFacade.removeMediator(this);
+    }
+}
