@@ -11,12 +11,13 @@ public abstract class GarageTest : IDisposable {
     protected readonly string saveDir = Path.Combine(Path.GetTempPath(), "garage-test-" + Guid.NewGuid().ToString("N"));
     protected GarageScene scene;
 
-    /// <summary>A returning player who took today's login reward and has a name, with these amounts.</summary>
+    /// <summary>A returning player past the guide, who took today's login reward and has a name, with these amounts.</summary>
     protected GarageScene Returning(int gold = 0, int diamond = 0, Action setup = null) {
         Application.persistentDataPath = saveDir;
         LocalDB.init();
         LocalDB.updateLoginReward();
         LocalDB.updateDriverName("Tester");
+        LocalDB.updateForceGuide(false);
         LocalDB.updateGold(gold);
         LocalDB.updateDiamond(diamond);
         if (setup != null)
@@ -27,13 +28,17 @@ public abstract class GarageTest : IDisposable {
 
     protected GarageScene Start(bool firstStart) {
         scene = GarageLoader.Start(saveDir, firstStart);
-        Engine.Run(1);
+        Engine.Run(2);
         return scene;
     }
 
     protected static void Do(string line) {
         Program.Do(line);
-        Engine.Run(1);
+        Engine.Run(2);
+    }
+
+    protected static void Run() {
+        Engine.Run(2);
     }
 
     protected static string Text(string path) {

@@ -9,7 +9,6 @@ public class StartTests : GarageTest {
         Assert.False(Shown("GarageScene/Garage"));
 
         Returning(1234, 56, () => {
-            LocalDB.updateForceGuide(false);
             LocalDB.updateCarUnlocked(4, true);
             LocalDB.updateCurCarIdx(4);
         });
@@ -18,5 +17,38 @@ public class StartTests : GarageTest {
         Assert.Equal("5/18", Text("GarageScene/Garage/CarIndex"));
         Assert.Equal("1234", Text("GarageScene/TOP/Gold"));
         Assert.Equal("56", Text("GarageScene/TOP/Diamond"));
+    }
+
+    [Fact]
+    public void GuideIsDoneOnReturnAndDaySevenCarIsGivenOnce7DaysPassed() {
+        Application.persistentDataPath = saveDir;
+        LocalDB.init();
+        LocalDB.updateCurCarIdx(4);
+        PlayerPrefs.SetString("firstStartTime", (LocalDB.now() - 6 * 86400).ToString());
+        LocalDB.save();
+        Start(false);
+        Assert.False(LocalDB.hasForceGuide);
+        Assert.Equal(0, LocalDB.curCarIdx);
+        Assert.False(LocalDB.isCarUnlocked(17));
+
+        PlayerPrefs.SetString("firstStartTime", (LocalDB.now() - 7 * 86400).ToString());
+        LocalDB.save();
+        Start(false);
+        Assert.True(LocalDB.isCarUnlocked(17));
+    }
+
+    [Fact]
+    public void LoginRewardPopsUpOnNewDayAndItsClaimGivesGoldThenAsksForName() {
+        Start(true);
+        MsgFacade.sendMsg(MsgFacade.MsgType.ShowGarage);
+        Run();
+        Assert.True(Shown("GarageScene/UI/LoginReward"));
+
+        scene.loginRewardDlg.onGetReward();
+        Run();
+        Assert.Equal(100, Gold());
+        Assert.False(Shown("GarageScene/UI/LoginReward"));
+        Assert.True(Shown("GarageScene/UI/ChangeName"));
+        Assert.False(LocalDB.hasLoginReward);
     }
 }
