@@ -20,7 +20,7 @@ public class RaceTests : GarageTest {
     }
 
     [Fact]
-    public void NeededCarIsUsedWhenUnlockedAndOfferedForSaleWhenLocked() {
+    public void NeededCarIsUsedWhenUnlockedAndOfferedForSaleOrFreeTrialWhenLocked() {
         Returning();
         Race(0, 3);
         Assert.Null(Engine.loadingScene);
@@ -28,6 +28,14 @@ public class RaceTests : GarageTest {
         Assert.Equal("Comet", Text("GarageScene/UI/CarSale/Name"));
         Assert.Equal(3, scene.curCarIdx);
 
+        scene.carSaleDlg.onFreeTrial();
+        Run();
+        Assert.Equal("LV1_04_City", Engine.loadingScene);
+        Assert.Equal(3, LocalDB.curCarIdx);
+        Assert.Equal(-1, XGlobal.curFreeTrialCarIdx);
+        Assert.False(LocalDB.isCarUnlocked(3));
+
+        Start(false);
         LocalDB.updateCarUnlocked(3, true);
         Race(0, 3);
         Assert.Equal("LV1_04_City", Engine.loadingScene);
@@ -75,5 +83,17 @@ public class RaceTests : GarageTest {
         Assert.Equal("LV1_01_City_Help", Engine.loadingScene);
         MsgFacade.sendMsg(MsgFacade.MsgType.UpdateNums);
         Assert.Empty(MsgFacade.mediators);
+    }
+
+    [Fact]
+    public void LastLevelOffersItsSaleCar() {
+        Returning();
+        XGlobal.curBigLv = 1;
+        MsgFacade.sendMsg(MsgFacade.MsgType.ShowCarSaleDlg, CarSaleDlg.CarSaleFrom.LastLevel);
+        Assert.Equal("Vortex", Text("GarageScene/UI/CarSale/Name"));
+        Assert.False(Shown("GarageScene/TOP"));
+        scene.OnBack();
+        Assert.False(Shown("GarageScene/UI/CarSale"));
+        Assert.True(Shown("GarageScene/TOP"));
     }
 }

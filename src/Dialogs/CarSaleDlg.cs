@@ -7,8 +7,16 @@ public class CarSaleDlg : BaseDlg {
         TestDrive,
     }
 
+    private int carIdx = -1;
+
     public void updateContent(CarSaleFrom from, int carIdx) {
+        this.carIdx = carIdx;
         if (carIdx >= 0)
             transform.Find("Name").GetComponent<Text>().text = XGameConfigs.instance.cars[carIdx].name;
+    }
+
+    public void onFreeTrial() {
+        XGlobal.curFreeTrialCarIdx = carIdx;
+        RiseSdk.Instance.ShowRewardAd((int)MsgFacade.MsgType.GetFreeTrialCarSuccess);
     }
 }
