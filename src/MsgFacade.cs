@@ -48,8 +48,7 @@ public static class MsgFacade {
     public static readonly List<MsgMediator> mediators = new List<MsgMediator>();
 
     public static void registorMediator(MsgMediator mediator) {
-        if (!mediators.Contains(mediator))
-            mediators.Add(mediator);
+        mediators.Add(mediator);
     }
 
     public static void removeMediator(MsgMediator mediator) {

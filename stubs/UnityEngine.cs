@@ -224,7 +224,7 @@ namespace UnityEngine {
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation = Quaternion.identity;
 
-        public Transform parent { get { return parentTrans; } set { SetParent(value); } }
+        public Transform parent { get { return parentTrans; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }

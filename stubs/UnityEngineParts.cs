@@ -20,7 +20,6 @@ namespace UnityEngine {
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
-        public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
     }
 
     public struct Quaternion {
@@ -137,7 +136,7 @@ namespace UnityEngine {
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public float volume = 1;
-        public bool mute, loop;
+        public bool mute;
         public bool isPlaying { get; private set; }
         public void Play() {
             isPlaying = clip != null;
