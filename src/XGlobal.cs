@@ -34,7 +34,7 @@ public class XGlobal : MonoBehaviour {
 
     private void onReceiveReward(bool success, int rewardId) {
         if (success) {
-            MsgFacade.sendMsg((MsgFacade.MsgType)rewardId);
+            MsgFacade.sendMsg((MsgFacade.MsgType)rewardId, rewardId == (int)MsgFacade.MsgType.GetFreeRepairSuccess ? (object)LocalDB.curCarIdx : null);
         }
     }
 

@@ -6,8 +6,8 @@ public class ExtrasTests : GarageTest {
     [Fact]
     public void FreeGoldIsAddedAndShown() {
         Returning(50);
-        scene.onFreeGold();
-        MsgFacade.sendMsg(MsgFacade.MsgType.GetFreeMoneySuccess);
+        Do("GarageScene onFreeGold");
+        Do("GarageScene/UI/FreeCoin onGetFreeMoney");
         Assert.Equal(250, Gold());
         Assert.Equal("250", Text("GarageScene/TOP/Gold"));
     }

@@ -8,12 +8,12 @@ public class MaintenanceTests : GarageTest {
         Assert.False(Shown("GarageScene/Garage/OperateCarList/Btn-Next"));
         Assert.True(Shown("GarageScene/Garage/OperateCarList/MenuList/Btn-Maintain/New"));
 
-        scene.OnOperateMaintain();
+        Do("GarageScene OnOperateMaintain");
         Assert.Equal("100%", Text("GarageScene/UI/Maintain/Wear"));
-        MsgFacade.sendMsg(MsgFacade.MsgType.GetFreeRepairSuccess, 0);
+        Do("GarageScene/UI/Maintain onFreeRepair");
         Assert.Equal(0, LocalDB.getCarReducedMaintainNum(0));
         Assert.Equal("0%", Text("GarageScene/UI/Maintain/Wear"));
-        scene.OnBack();
+        Do("GarageScene OnBack");
         Assert.True(Shown("GarageScene/Garage/OperateCarList/Btn-Next"));
         Assert.False(Shown("GarageScene/Garage/OperateCarList/NeedsMaintain"));
     }
@@ -26,9 +26,12 @@ public class MaintenanceTests : GarageTest {
 
         bool done = false;
         MsgFacade.sendMsg(MsgFacade.MsgType.ShowMaintainTimerDlg, null, () => done = true);
-        MsgFacade.sendMsg(MsgFacade.MsgType.GetFreeRepairSuccess, 0);
+        Do("GarageScene OnOperateMaintain");
         Assert.True(done);
+        Assert.False(Shown("GarageScene/UI/MaintainTimer"));
+        Do("GarageScene/UI/Maintain onFreeRepair");
         Assert.Equal(0, LocalDB.getCarStartMaintainTime(0));
+        Do("GarageScene OnBack");
         Assert.False(Shown("GarageScene/UI/MaintainTimer"));
         Assert.True(Shown("GarageScene/Garage/OperateCarList/Btn-Next"));
     }

@@ -17,6 +17,12 @@ public class StartTests : GarageTest {
         Assert.Equal("5/18", Text("GarageScene/Garage/CarIndex"));
         Assert.Equal("1234", Text("GarageScene/TOP/Gold"));
         Assert.Equal("56", Text("GarageScene/TOP/Diamond"));
+
+        Do("GarageScene OnBack");
+        Assert.True(Shown("GarageScene/UI/MainMenu"));
+        Do("GarageScene/UI/MainMenu onPlay");
+        Assert.True(Shown("GarageScene/Garage/OperateCarList/MenuList"));
+        Assert.Equal("Blaze", Text("GarageScene/Garage/CarTitle/Name"));
     }
 
     [Fact]
@@ -38,17 +44,19 @@ public class StartTests : GarageTest {
     }
 
     [Fact]
-    public void LoginRewardPopsUpOnNewDayAndItsClaimGivesGoldThenAsksForName() {
+    public void LoginRewardPopsUpOnNewDayAndItsClaimGivesGoldOnceThenAsksForName() {
         Start(true);
-        MsgFacade.sendMsg(MsgFacade.MsgType.ShowGarage);
-        Run();
+        Do("GarageScene/UI/MainMenu onPlay");
         Assert.True(Shown("GarageScene/UI/LoginReward"));
 
-        scene.loginRewardDlg.onGetReward();
-        Run();
+        Do("GarageScene/UI/LoginReward onGetReward");
         Assert.Equal(100, Gold());
         Assert.False(Shown("GarageScene/UI/LoginReward"));
         Assert.True(Shown("GarageScene/UI/ChangeName"));
         Assert.False(LocalDB.hasLoginReward);
+
+        Do("GarageScene/UI/LoginReward onGetReward");
+        Assert.Equal(100, Gold());
+        Assert.False(LocalDB.isCarUnlocked(17));
     }
 }

@@ -6,6 +6,8 @@ public class LoginRewardDlg : BaseDlg {
     public RewardSet[] rewardSet;
 
     public void onGetReward() {
+        if (!LocalDB.hasLoginReward)
+            return;
         int day = (int)((LocalDB.now() - LocalDB.getFirstStartTime()) / 86400 % rewardSet.Length);
         if (day == rewardSet.Length - 1) {
             LocalDB.updateCarUnlocked(rewardSet[day].reward1Num, true);

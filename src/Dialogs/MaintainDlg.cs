@@ -6,6 +6,10 @@ public class MaintainDlg : BaseDlg {
         transform.Find("Wear").GetComponent<Text>().text = LocalDB.getCarReducedMaintainNum(LocalDB.curCarIdx) + "%";
     }
 
+    public void onFreeRepair() {
+        RiseSdk.Instance.ShowRewardAd((int)MsgFacade.MsgType.GetFreeRepairSuccess);
+    }
+
     public void repairComplete(int carIdx) {
         LocalDB.updateCarReducedMaintainNum(carIdx, 0);
         LocalDB.updateCarStartMaintainTime(carIdx, 0);

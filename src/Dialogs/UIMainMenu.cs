@@ -15,6 +15,10 @@ public class UIMainMenu : BaseDlg, MsgMediator {
             show();
     }
 
+    public void onPlay() {
+        MsgFacade.sendMsg(MsgFacade.MsgType.ShowGarage);
+    }
+
     public void removeMsgListener() {
         MsgFacade.removeMediator(this);
     }
