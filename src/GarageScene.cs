@@ -1111,7 +1111,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             case MsgFacade.MsgType.ShowGuideScene:
                 XGlobal.instance.curCfgMatch = XGlobal.instance.guideMatch;
                 int needCarIdx = XGlobal.instance.guideMatch.needCarIdx;
-                if (needCarIdx > 0) {
+                if (needCarIdx >= 0) {
                     LocalDB.updateCurCarIdx(needCarIdx);
                 }
                 SetState(State.Loading);

@@ -79,8 +79,10 @@ public class RaceTests : GarageTest {
     [Fact]
     public void GuideSceneIsLoadedWhileTheGuideIsOn() {
         Start(true);
+        LocalDB.updateCurCarIdx(1);
         MsgFacade.sendMsg(MsgFacade.MsgType.ShowGuideScene);
         Assert.Equal("LV1_01_City_Help", Engine.loadingScene);
+        Assert.Equal(0, LocalDB.curCarIdx);
         MsgFacade.sendMsg(MsgFacade.MsgType.UpdateNums);
         Assert.Empty(MsgFacade.mediators);
     }
