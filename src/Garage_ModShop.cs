@@ -15,9 +15,9 @@ public class Garage_ModShop : MonoBehaviour
 	private int carTailsNum = 11;
 
 	//temprory value
-	private Vector3 camPositoin;
+	private Vector3 camPosition;
 
-	private Vector3 camrotation;
+	private Vector3 camRotation;
 	
 	[HideInInspector] public GameObject uiOperateColor;
 	
@@ -57,9 +57,9 @@ public class Garage_ModShop : MonoBehaviour
 
 	private Texture CurSticker_Body_Decal;
 
-	private int[] WheelSpritIdx;
+	private int[] WheelSpriteIdx;
 
-	private int[] TailSpritIdx;
+	private int[] TailSpriteIdx;
 	
 	void Awake ()
 	{
@@ -91,8 +91,8 @@ public class Garage_ModShop : MonoBehaviour
 
 		// Records the camera pose so LeaveModShop can tween back to it; this is taken after init()
 		// has already started camera tweens.
-		camPositoin = Camera.main.transform.localPosition;
-		camrotation = Camera.main.transform.localEulerAngles;
+		camPosition = Camera.main.transform.localPosition;
+		camRotation = Camera.main.transform.localEulerAngles;
 		
 	}
 
@@ -482,7 +482,7 @@ public class Garage_ModShop : MonoBehaviour
 	{
 		InitWheelData();
 
-		for (int j = 0, len = WheelSpritIdx.Length; j < len; j++)
+		for (int j = 0, len = WheelSpriteIdx.Length; j < len; j++)
 		{
 			WheelItems[j].gameObject.SetActive(true);
 
@@ -493,7 +493,7 @@ public class Garage_ModShop : MonoBehaviour
 			WheelItems[j].transform.Find("Image").gameObject.SetActive(false);
 		}
 		
-		for (int j = WheelSpritIdx.Length, len = WheelItems.Length; j < len; j++)
+		for (int j = WheelSpriteIdx.Length, len = WheelItems.Length; j < len; j++)
 		{
 			WheelItems[j].gameObject.SetActive(false);
 		}
@@ -520,7 +520,7 @@ public class Garage_ModShop : MonoBehaviour
 			WheelItems[j].transform.Find("Image").gameObject.SetActive(false);
 		}
 
-		CurSelectIdx = BtyIndexbyWheel(value);
+		CurSelectIdx = BtnIndexbyWheel(value);
 		
 		WheelItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
 
@@ -612,7 +612,7 @@ public class Garage_ModShop : MonoBehaviour
 		
 		uiOperateWheels.transform.Find("ads").gameObject.SetActive(false);
 		
-		WheelItems[BtyIndexbyWheel(ModcarCurWheelIndex)].Find("Icon-Lock").gameObject.SetActive(false);
+		WheelItems[BtnIndexbyWheel(ModcarCurWheelIndex)].Find("Icon-Lock").gameObject.SetActive(false);
 		
 		uiOperateWheels.transform.Find("Icon/Price").GetComponent<Text>().text = "0";
 		
@@ -636,7 +636,7 @@ public class Garage_ModShop : MonoBehaviour
 		
 		uiOperateWheels.transform.Find("ads").gameObject.SetActive(false);
 		
-		WheelItems[BtyIndexbyWheel(ModcarCurWheelIndex)].Find("Icon-Lock").gameObject.SetActive(false);
+		WheelItems[BtnIndexbyWheel(ModcarCurWheelIndex)].Find("Icon-Lock").gameObject.SetActive(false);
 		
 		uiOperateWheels.transform.Find("Icon/Price").GetComponent<Text>().text = "0";
 		
@@ -688,7 +688,7 @@ public class Garage_ModShop : MonoBehaviour
 	{
 		InitTailData();
 		
-		for (int j = 0, len = TailSpritIdx.Length; j < len; j++)
+		for (int j = 0, len = TailSpriteIdx.Length; j < len; j++)
 		{
 			TailItems[j].gameObject.SetActive(true);
 			
@@ -699,7 +699,7 @@ public class Garage_ModShop : MonoBehaviour
 			TailItems[j].transform.Find("Image").gameObject.SetActive(false);
 		}
 
-		for (int j = TailSpritIdx.Length, len = TailItems.Length; j < len; j++)
+		for (int j = TailSpriteIdx.Length, len = TailItems.Length; j < len; j++)
 		{
 			TailItems[j].gameObject.SetActive(false);
 		}
@@ -724,7 +724,7 @@ public class Garage_ModShop : MonoBehaviour
 		for (int j = 0; j < TailItems.Length; j++)
 			TailItems[j].transform.Find("Image").gameObject.SetActive(false);
 
-		CurSelectIdx = BtyIndexbyTail(value);
+		CurSelectIdx = BtnIndexbyTail(value);
 		
 		TailItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
 
@@ -815,7 +815,7 @@ public class Garage_ModShop : MonoBehaviour
 		
 		uiOperateTails.transform.Find("ads").gameObject.SetActive(false);
 		
-		TailItems[BtyIndexbyTail(ModcarCurTailIndex)].Find("Icon-Lock").gameObject.SetActive(false);
+		TailItems[BtnIndexbyTail(ModcarCurTailIndex)].Find("Icon-Lock").gameObject.SetActive(false);
 		
 		uiOperateTails.transform.Find("Icon/Price").GetComponent<Text>().text = "0";
 		
@@ -838,7 +838,7 @@ public class Garage_ModShop : MonoBehaviour
 		
 		uiOperateTails.transform.Find("ads").gameObject.SetActive(false);
 		
-		TailItems[BtyIndexbyTail(ModcarCurTailIndex)].Find("Icon-Lock").gameObject.SetActive(false);
+		TailItems[BtnIndexbyTail(ModcarCurTailIndex)].Find("Icon-Lock").gameObject.SetActive(false);
 		
 		uiOperateTails.transform.Find("Icon/Price").GetComponent<Text>().text = "0";
 
@@ -1086,9 +1086,9 @@ public class Garage_ModShop : MonoBehaviour
 	{
 		Camera.main.GetComponent<Animator>().Stop();
 
-		iTween.MoveTo(Camera.main.gameObject, camPositoin, 0.5f);
+		iTween.MoveTo(Camera.main.gameObject, camPosition, 0.5f);
 
-		iTween.RotateTo(Camera.main.gameObject, camrotation, 0.5f);
+		iTween.RotateTo(Camera.main.gameObject, camRotation, 0.5f);
 		
 		garageMain.uiOperateModShop.SetActive(false);
 		
@@ -1163,11 +1163,11 @@ public class Garage_ModShop : MonoBehaviour
 		
 		int size = CurCar.transform.Find("Wheels").childCount;
 
-		WheelSpritIdx = null;
+		WheelSpriteIdx = null;
 		
-		WheelSpritIdx = new int[size];
+		WheelSpriteIdx = new int[size];
 		
-		WheelSpritIdx[0] = 0;
+		WheelSpriteIdx[0] = 0;
 		
 		int j = 1;
 		
@@ -1179,7 +1179,7 @@ public class Garage_ModShop : MonoBehaviour
 				// "Wheel", "Wheel3", "Wheel7" give [0, 3, 7], so slot 2 shows wheel 7. Slot 0 is
 				// always the plain "Wheel" child, and the array size assumes exactly one child
 				// carries that bare name.
-				WheelSpritIdx[j] = int.Parse(c.name.Replace("Wheel", string.Empty));
+				WheelSpriteIdx[j] = int.Parse(c.name.Replace("Wheel", string.Empty));
 				j ++;
 			}
 		}
@@ -1188,19 +1188,19 @@ public class Garage_ModShop : MonoBehaviour
 
 	
 	/// <summary>
-	/// Slot values must stay below WheelSpritIdx.Length; InitWheelShopUi hides the slots past that
+	/// Slot values must stay below WheelSpriteIdx.Length; InitWheelShopUi hides the slots past that
 	/// length so they cannot be clicked.
 	/// </summary>
 	private int WheelIndexBybtn(int btnvalue)
 	{
-		return WheelSpritIdx[btnvalue];
+		return WheelSpriteIdx[btnvalue];
 	}
 
-	private int BtyIndexbyWheel(int wheelIdx)
+	private int BtnIndexbyWheel(int wheelIdx)
 	{
-		for (int i = 0; i < WheelSpritIdx.Length ; i++)
+		for (int i = 0; i < WheelSpriteIdx.Length ; i++)
 		{
-			if (WheelSpritIdx[i] == wheelIdx)
+			if (WheelSpriteIdx[i] == wheelIdx)
 			{
 				return i;
 			}
@@ -1210,11 +1210,11 @@ public class Garage_ModShop : MonoBehaviour
 		return 0;
 	}
 
-	private int BtyIndexbyTail(int TailIdx)
+	private int BtnIndexbyTail(int TailIdx)
 	{
-		for (int i = 0; i < TailSpritIdx.Length ; i++)
+		for (int i = 0; i < TailSpriteIdx.Length ; i++)
 		{
-			if (TailSpritIdx[i] == TailIdx)
+			if (TailSpriteIdx[i] == TailIdx)
 			{
 				return i;
 			}
@@ -1226,7 +1226,7 @@ public class Garage_ModShop : MonoBehaviour
 
 	private int TailIndexBybtn(int btnvalue)
 	{
-		return TailSpritIdx[btnvalue];
+		return TailSpriteIdx[btnvalue];
 	}
 
 
@@ -1237,11 +1237,11 @@ public class Garage_ModShop : MonoBehaviour
 
 		int size = CurCar.transform.Find("Tails").childCount;
 
-		TailSpritIdx = null;
+		TailSpriteIdx = null;
 		
-		TailSpritIdx = new int[size];
+		TailSpriteIdx = new int[size];
 		
-		TailSpritIdx[0] = 0;
+		TailSpriteIdx[0] = 0;
 		
 		int j = 1;
 		
@@ -1251,7 +1251,7 @@ public class Garage_ModShop : MonoBehaviour
 			{
 				// Child names after the prefix must be whole integers; a child named "WheelX" or
 				// "Tail2b" makes int.Parse throw and leaves the map half filled.
-				TailSpritIdx[j] = int.Parse(c.name.Replace("Tail", string.Empty));
+				TailSpriteIdx[j] = int.Parse(c.name.Replace("Tail", string.Empty));
 				j ++;
 			}
 		}
