@@ -91,7 +91,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
 
     private GameObject buyCarTip;
     private Transform topUiPanel;
-    private Garage_ModShop garageModeShop;
+    private Garage_ModShop garageModShop;
     #endregion
 
     private void Awake()
@@ -100,7 +100,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         MsgFacade.registorMediator(this);
         if (transform.Find("Garage/OperateModShop").GetComponent<Garage_ModShop>() != null)
         {
-            garageModeShop = transform.Find("Garage/OperateModShop").GetComponent<Garage_ModShop>();
+            garageModShop = transform.Find("Garage/OperateModShop").GetComponent<Garage_ModShop>();
         }
         
     }
@@ -272,13 +272,13 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         } else if (matchCfg.needCarRange != XGameConfigs.CarRange.None) {
             List<XGameConfigs.Car> cars = XGameConfigs.instance.cars;
 
-            int bigest = -1,
+            int biggest = -1,
                 smallest = cars.Count,
                 unlockedMax = -1;
             for (int i = cars.Count - 1; i >= 0; i--) {
                 if (cars[i].carRangeId == matchCfg.needCarRange) {
-                    if (i > bigest)
-                        bigest = i;
+                    if (i > biggest)
+                        biggest = i;
                     if (i < smallest)
                         smallest = i;
                     if (LocalDB.isCarUnlocked(i) && LocalDB.getCarStartMaintainTime(i) <= 0 && 
@@ -296,7 +296,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             } else if (unlockedMax >= 0) {
                 carIdx = unlockedMax;
             } else {
-                carIdx = bigest;
+                carIdx = biggest;
             }
         }
 
@@ -715,7 +715,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
                 uiCarArgument.SetActive(false);
                 break;
             case GarageState.Painting:
-                garageModeShop.LeaveModShop();
+                garageModShop.LeaveModShop();
                 break;
             case GarageState.Upgrade:
                 uiOperateUpgrade.SetActive(false);
@@ -823,7 +823,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
                 cdKeyDlg.hide();
                 break;
             case PopupState.ModShop:
-                garageModeShop.InitModShop();
+                garageModShop.InitModShop();
                 break;
         }
     }
@@ -974,7 +974,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         cfg.carWheel = curWheelsIdx;
         cfg.carTail = curTailsIdx;
         curColorIdx = cfg.carColor;
-        garageModeShop.ModcarCurColorIndex= cfg.carColor;
+        garageModShop.ModcarCurColorIndex= cfg.carColor;
         if (cfg.carColor > 9)
         {
             currentCar.bodyRenderer.material.mainTexture = XGameConfigs.instance.cars[curCarIdx].bodyDecalTex;
@@ -986,8 +986,8 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             currentCar.bodyRenderer.material.mainTexture = XGameConfigs.instance.cars[curCarIdx].bodyNormalTex;
         }
         
-        garageModeShop.GetComponent<Garage_ModShop>().SetWheelbyIndexInGarage(cfg.carWheel,newCarTrans.gameObject);
-        garageModeShop.GetComponent<Garage_ModShop>().SetTailbyIndexInGarage(cfg.carTail, newCarTrans.gameObject);
+        garageModShop.GetComponent<Garage_ModShop>().SetWheelbyIndexInGarage(cfg.carWheel,newCarTrans.gameObject);
+        garageModShop.GetComponent<Garage_ModShop>().SetTailbyIndexInGarage(cfg.carTail, newCarTrans.gameObject);
         bool isCarUnlocked = LocalDB.isCarUnlocked(idx);
         uiOperateMenu.transform.Find("MenuList").gameObject.SetActive(isCarUnlocked);       
         uiOperateMenu.transform.Find("CarLocked").gameObject.SetActive(!isCarUnlocked);
@@ -1175,21 +1175,21 @@ public class GarageScene : MonoBehaviour, MsgMediator {
                 if (curGarageState == GarageState.Painting) {
                     LocalDB.updateCarStateUnlocked(XGlobal.curFreeColorCarIdx,
                         XGlobal.curFreeColorIdx, true, LocalDB.UpStateCar.COLOR);
-                    garageModeShop.onPaintColor();
+                    garageModShop.onPaintColor();
                 }
                 break;
             case MsgFacade.MsgType.GetFreeWheelSuccess:
                 if (curGarageState == GarageState.Painting) {
                     LocalDB.updateCarStateUnlocked(XGlobal.curFreeColorCarIdx,
                         XGlobal.curFreeColorIdx, true, LocalDB.UpStateCar.WHEEL);
-                    garageModeShop.onFixWheelFree();
+                    garageModShop.onFixWheelFree();
                 }
                 break;
             case MsgFacade.MsgType.GetFreeTailSuccess:
                 if (curGarageState == GarageState.Painting) {
                     LocalDB.updateCarStateUnlocked(XGlobal.curFreeColorCarIdx,
                         XGlobal.curFreeColorIdx, true, LocalDB.UpStateCar.TAIL);
-                    garageModeShop.onFixTailFree();
+                    garageModShop.onFixTailFree();
                 }
                 break;
             case MsgFacade.MsgType.GetFreeTrialCarSuccess:
@@ -1255,7 +1255,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         int curLevel = LocalDB.getCarTopSpeedLevel(curCarIdx), totalLevel = XGameConfigs.instance.cars[curCarIdx].upgradePrices.Length;
         bool full = curLevel >= totalLevel;
         bool allFull = true;
-        float curTopSpeed = 0, nextTopSpeed = 0;
+        float curValue = 0, nextValue = 0;
 
         float performance = XGlobal.instance.getCarBasePerformance(curCarIdx);
         performance += XGameConfigs.instance.topSpeedPerLevel * curLevel;
@@ -1271,13 +1271,13 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             } else if (priceType == XGameConfigs.PriceType.Diamond) {
                 trans.Find("UpgradeList/Btn-TopSpeed/Icon-Diamond/Lab-Price").GetComponent<Text>().text = ((int)((XGameConfigs.instance.cars[curCarIdx].upgradePrices[curLevel].topSpeed - -928746f) * (1 + VipOff))).ToString();
             }
-            curTopSpeed = XGameConfigs.instance.cars[curCarIdx].topSpeed +  curLevel * XGameConfigs.instance.topSpeedPerLevel;
+            curValue = XGameConfigs.instance.cars[curCarIdx].topSpeed +  curLevel * XGameConfigs.instance.topSpeedPerLevel;
             trans.Find("UpgradeList/Btn-TopSpeed/Icon-Gold").gameObject.SetActive(priceType == XGameConfigs.PriceType.Gold);
             trans.Find("UpgradeList/Btn-TopSpeed/Icon-Diamond").gameObject.SetActive(priceType == XGameConfigs.PriceType.Diamond);
 
-            nextTopSpeed = XGameConfigs.instance.cars[curCarIdx].topSpeed +  (curLevel + 1) * XGameConfigs.instance.topSpeedPerLevel;
-            trans.Find("UpgradeList/Btn-TopSpeed/Max/Lab-Before").GetComponent<Text>().text = curTopSpeed.ToString();
-            trans.Find("UpgradeList/Btn-TopSpeed/Lab- After").GetComponent<Text>().text = nextTopSpeed.ToString();
+            nextValue = XGameConfigs.instance.cars[curCarIdx].topSpeed +  (curLevel + 1) * XGameConfigs.instance.topSpeedPerLevel;
+            trans.Find("UpgradeList/Btn-TopSpeed/Max/Lab-Before").GetComponent<Text>().text = curValue.ToString();
+            trans.Find("UpgradeList/Btn-TopSpeed/Lab- After").GetComponent<Text>().text = nextValue.ToString();
         }
         if (full) {
             trans.Find("UpgradeList/Btn-TopSpeed/Icon-Gold").gameObject.SetActive(false);
@@ -1301,10 +1301,10 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             }
             trans.Find("UpgradeList/Btn-Acc/Icon-Gold").gameObject.SetActive(priceType == XGameConfigs.PriceType.Gold);
             trans.Find("UpgradeList/Btn-Acc/Icon-Diamond").gameObject.SetActive(priceType == XGameConfigs.PriceType.Diamond);
-            curTopSpeed = XGameConfigs.instance.cars[curCarIdx].acc  +  curLevel * XGameConfigs.instance.accPerLevel;
-            nextTopSpeed = XGameConfigs.instance.cars[curCarIdx].acc  +  (curLevel + 1) * XGameConfigs.instance.accPerLevel;
-            trans.Find("UpgradeList/Btn-Acc/Max/Lab-Before").GetComponent<Text>().text = (curTopSpeed).ToString();
-            trans.Find("UpgradeList/Btn-Acc/Lab- After").GetComponent<Text>().text = (nextTopSpeed).ToString();
+            curValue = XGameConfigs.instance.cars[curCarIdx].acc  +  curLevel * XGameConfigs.instance.accPerLevel;
+            nextValue = XGameConfigs.instance.cars[curCarIdx].acc  +  (curLevel + 1) * XGameConfigs.instance.accPerLevel;
+            trans.Find("UpgradeList/Btn-Acc/Max/Lab-Before").GetComponent<Text>().text = (curValue).ToString();
+            trans.Find("UpgradeList/Btn-Acc/Lab- After").GetComponent<Text>().text = (nextValue).ToString();
         }
         if (full) {
             trans.Find("UpgradeList/Btn-Acc/Icon-Gold").gameObject.SetActive(false);
@@ -1328,10 +1328,10 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             }
             trans.Find("UpgradeList/Btn-NosSpeed/Icon-Gold").gameObject.SetActive(priceType == XGameConfigs.PriceType.Gold);
             trans.Find("UpgradeList/Btn-NosSpeed/Icon-Diamond").gameObject.SetActive(priceType == XGameConfigs.PriceType.Diamond);
-            curTopSpeed = XGameConfigs.instance.cars[curCarIdx].nosSpeed + curLevel * XGameConfigs.instance.nosSpeedPerLevel;
-            nextTopSpeed = XGameConfigs.instance.cars[curCarIdx].nosSpeed +  (curLevel + 1) * XGameConfigs.instance.nosSpeedPerLevel;
-            trans.Find("UpgradeList/Btn-NosSpeed/Max/Lab-Before").GetComponent<Text>().text = curTopSpeed.ToString();
-            trans.Find("UpgradeList/Btn-NosSpeed/Lab- After").GetComponent<Text>().text = nextTopSpeed.ToString();
+            curValue = XGameConfigs.instance.cars[curCarIdx].nosSpeed + curLevel * XGameConfigs.instance.nosSpeedPerLevel;
+            nextValue = XGameConfigs.instance.cars[curCarIdx].nosSpeed +  (curLevel + 1) * XGameConfigs.instance.nosSpeedPerLevel;
+            trans.Find("UpgradeList/Btn-NosSpeed/Max/Lab-Before").GetComponent<Text>().text = curValue.ToString();
+            trans.Find("UpgradeList/Btn-NosSpeed/Lab- After").GetComponent<Text>().text = nextValue.ToString();
         }
         if (full) {
             trans.Find("UpgradeList/Btn-NosSpeed/Icon-Gold").gameObject.SetActive(false);
@@ -1355,10 +1355,10 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             }
             trans.Find("UpgradeList/Btn-Handle/Icon-Gold").gameObject.SetActive(priceType == XGameConfigs.PriceType.Gold);
             trans.Find("UpgradeList/Btn-Handle/Icon-Diamond").gameObject.SetActive(priceType == XGameConfigs.PriceType.Diamond);
-            curTopSpeed = XGameConfigs.instance.cars[curCarIdx].handle +  curLevel * XGameConfigs.instance.handlePerLevel;
-            nextTopSpeed = XGameConfigs.instance.cars[curCarIdx].handle +  (curLevel + 1) * XGameConfigs.instance.handlePerLevel;
-            trans.Find("UpgradeList/Btn-Handle/Max/Lab-Before").GetComponent<Text>().text = curTopSpeed.ToString();
-            trans.Find("UpgradeList/Btn-Handle/Lab- After").GetComponent<Text>().text = nextTopSpeed.ToString();
+            curValue = XGameConfigs.instance.cars[curCarIdx].handle +  curLevel * XGameConfigs.instance.handlePerLevel;
+            nextValue = XGameConfigs.instance.cars[curCarIdx].handle +  (curLevel + 1) * XGameConfigs.instance.handlePerLevel;
+            trans.Find("UpgradeList/Btn-Handle/Max/Lab-Before").GetComponent<Text>().text = curValue.ToString();
+            trans.Find("UpgradeList/Btn-Handle/Lab- After").GetComponent<Text>().text = nextValue.ToString();
         }
         if (full) {
             trans.Find("UpgradeList/Btn-Handle/Icon-Gold").gameObject.SetActive(false);
@@ -1558,8 +1558,8 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         curTailsIdx = LocalDB.getCarCurSTATE(curCarIdx, LocalDB.UpStateCar.TAIL);
         if (curTailsIdx == -1)
             curTailsIdx = 0;
-        garageModeShop.ModcarCurWheelIndex = curWheelsIdx;
-        garageModeShop.ModcarCurTailIndex = curTailsIdx;
+        garageModShop.ModcarCurWheelIndex = curWheelsIdx;
+        garageModShop.ModcarCurTailIndex = curTailsIdx;
     }
 
     private void SetOtherInGarageUi(PopupState ps) {
