@@ -3,7 +3,7 @@ using UnityEngine;
 public class CarInGarage : MonoBehaviour {
     public Renderer bodyRenderer;
 
-    public void resetPosion() {
+    public void resetPosition() {
         transform.localPosition = Vector3.zero;
         transform.localEulerAngles = Vector3.zero;
     }

@@ -97,7 +97,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
     private void Awake()
     {
         LocalDB.init();
-        MsgFacade.registorMediator(this);
+        MsgFacade.registerMediator(this);
         if (transform.Find("Garage/OperateModShop").GetComponent<Garage_ModShop>() != null)
         {
             garageModShop = transform.Find("Garage/OperateModShop").GetComponent<Garage_ModShop>();
@@ -914,7 +914,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         UnityEngine.Object std = carCfg.standard;
         Transform newCarTrans;
         newCarTrans = XUtils.Tools.Instantiate(std, carRoot, Vector3.zero).transform;//the new current car
-        newCarTrans.GetComponent<CarInGarage>().resetPosion();
+        newCarTrans.GetComponent<CarInGarage>().resetPosition();
         newCarTrans.GetComponentInChildren<Projector>().enabled = false;
         Vector3 newCarPos = newCarTrans.position;
         

@@ -47,7 +47,7 @@ public static class MsgFacade {
 
     public static readonly List<MsgMediator> mediators = new List<MsgMediator>();
 
-    public static void registorMediator(MsgMediator mediator) {
+    public static void registerMediator(MsgMediator mediator) {
         mediators.Add(mediator);
     }
 

@@ -2,7 +2,7 @@ using UnityEngine.UI;
 
 public class UIMainMenu : BaseDlg, MsgMediator {
     private void Awake() {
-        MsgFacade.registorMediator(this);
+        MsgFacade.registerMediator(this);
     }
 
     public override void show() {
