@@ -189,7 +189,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         }
 
         buyCarTip = transform.Find("TOP/BuyCarTip").gameObject;
-        buyCarTip.gameObject.SetActive(false);
+        buyCarTip.SetActive(false);
 
 
         topUiPanel = transform.Find("TOP");
@@ -892,8 +892,8 @@ public class GarageScene : MonoBehaviour, MsgMediator {
     }
 
     private void ShowCarTitle(XGameConfigs.Car cfg) {
-        uiCarTitle.gameObject.SetActive(false);
-        uiCarTitle.gameObject.SetActive(true);
+        uiCarTitle.SetActive(false);
+        uiCarTitle.SetActive(true);
         uiCarTitle.transform.Find("Name").GetComponent<Text>().text = cfg.name;
         carRange.sprite = cfg.carRange;
     }
@@ -911,9 +911,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         }
 
         XGameConfigs.Car carCfg = XGameConfigs.instance.cars[idx];
-        UnityEngine.Object std = carCfg.standard;
-        Transform newCarTrans;
-        newCarTrans = XUtils.Tools.Instantiate(std, carRoot, Vector3.zero).transform;//the new current car
+        Transform newCarTrans = XUtils.Tools.Instantiate(carCfg.standard, carRoot, Vector3.zero).transform;//the new current car
         newCarTrans.GetComponent<CarInGarage>().resetPosition();
         newCarTrans.GetComponentInChildren<Projector>().enabled = false;
         Vector3 newCarPos = newCarTrans.position;
@@ -968,7 +966,7 @@ public class GarageScene : MonoBehaviour, MsgMediator {
         currentCar = currentCarTrans.GetComponent<CarInGarage>();
 
         ShowCarTitle(carCfg);
-        uiCarIndex.text = "" + (idx + 1) + '/' + XGameConfigs.instance.cars.Count; ;
+        uiCarIndex.text = "" + (idx + 1) + '/' + XGameConfigs.instance.cars.Count;
         XUser.CarData cfg = XUser.instance.GetCarData(idx);
         initCurWheelAndTail();
         cfg.carWheel = curWheelsIdx;
@@ -986,8 +984,8 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             currentCar.bodyRenderer.material.mainTexture = XGameConfigs.instance.cars[curCarIdx].bodyNormalTex;
         }
         
-        garageModShop.GetComponent<Garage_ModShop>().SetWheelbyIndexInGarage(cfg.carWheel,newCarTrans.gameObject);
-        garageModShop.GetComponent<Garage_ModShop>().SetTailbyIndexInGarage(cfg.carTail, newCarTrans.gameObject);
+        garageModShop.SetWheelbyIndexInGarage(cfg.carWheel,newCarTrans.gameObject);
+        garageModShop.SetTailbyIndexInGarage(cfg.carTail, newCarTrans.gameObject);
         bool isCarUnlocked = LocalDB.isCarUnlocked(idx);
         uiOperateMenu.transform.Find("MenuList").gameObject.SetActive(isCarUnlocked);       
         uiOperateMenu.transform.Find("CarLocked").gameObject.SetActive(!isCarUnlocked);
@@ -1303,8 +1301,8 @@ public class GarageScene : MonoBehaviour, MsgMediator {
             trans.Find("UpgradeList/Btn-Acc/Icon-Diamond").gameObject.SetActive(priceType == XGameConfigs.PriceType.Diamond);
             curValue = XGameConfigs.instance.cars[curCarIdx].acc  +  curLevel * XGameConfigs.instance.accPerLevel;
             nextValue = XGameConfigs.instance.cars[curCarIdx].acc  +  (curLevel + 1) * XGameConfigs.instance.accPerLevel;
-            trans.Find("UpgradeList/Btn-Acc/Max/Lab-Before").GetComponent<Text>().text = (curValue).ToString();
-            trans.Find("UpgradeList/Btn-Acc/Lab- After").GetComponent<Text>().text = (nextValue).ToString();
+            trans.Find("UpgradeList/Btn-Acc/Max/Lab-Before").GetComponent<Text>().text = curValue.ToString();
+            trans.Find("UpgradeList/Btn-Acc/Lab- After").GetComponent<Text>().text = nextValue.ToString();
         }
         if (full) {
             trans.Find("UpgradeList/Btn-Acc/Icon-Gold").gameObject.SetActive(false);

@@ -202,7 +202,7 @@ public class Garage_ModShop : MonoBehaviour
 			else
 				colorItems[i].Find("Icon-Lock").gameObject.SetActive(!isVipPaintFree && !LocalDB.isCarStateUnlocked(garageMain.curCarIdx, i, LocalDB.UpStateCar.COLOR));
 			
-			colorItems[i].transform.Find("Image").gameObject.SetActive(false);
+			colorItems[i].Find("Image").gameObject.SetActive(false);
 		}
 		
 		uiOperateColor.transform.Find("Icon/Price").GetComponent<Text>().text = "0";
@@ -224,18 +224,16 @@ public class Garage_ModShop : MonoBehaviour
 		
 		for (int j = 0; j < colorItems.Length; j++)
 		{
-			colorItems[j].transform.Find("Image").gameObject.SetActive(false);
+			colorItems[j].Find("Image").gameObject.SetActive(false);
 		}
-
-		int i = 0;
 
 		ModcarCurColorIndex = value;
 
 		CurSelectIdx = value;
 		
-		colorItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
+		colorItems[CurSelectIdx].Find("Image").gameObject.SetActive(true);
 		
-		i = value;
+		int i = value;
 
 
 		if(i>9)
@@ -294,21 +292,19 @@ public class Garage_ModShop : MonoBehaviour
 	{
 		for (int i = 0; i < colorItems.Length; i++)
 		{
-			colorItems[i].transform.Find("Image").gameObject.SetActive(false);
+			colorItems[i].Find("Image").gameObject.SetActive(false);
 		}
-
-		int i2 = 0;
 
 		ModcarCurColorIndex = button.bindData.intValue;
 		
 		CurSelectIdx = button.bindData.intValue;
 		
-		colorItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
+		colorItems[CurSelectIdx].Find("Image").gameObject.SetActive(true);
 		
-		i2 = button.bindData.intValue;
+		int colorIdx = button.bindData.intValue;
 
 
-		if(i2>9)
+		if(colorIdx>9)
 		{
 			ChangeOrResetStickerOnCar(true);
 		}
@@ -316,16 +312,16 @@ public class Garage_ModShop : MonoBehaviour
 		{
 			ChangeOrResetStickerOnCar(false);
 
-			Color color = XGlobal.instance.carColors[i2];
+			Color color = XGlobal.instance.carColors[colorIdx];
 
 			garageMain.currentCar.bodyRenderer.material.color = color;
 		}
 
-		garageMain.curColorIdx = i2;
+		garageMain.curColorIdx = colorIdx;
 
 		uiOperateColor.transform.Find("ads").gameObject.SetActive(false);
 		
-		if (LocalDB.isCarStateUnlocked(garageMain.curCarIdx, i2, LocalDB.UpStateCar.COLOR))
+		if (LocalDB.isCarStateUnlocked(garageMain.curCarIdx, colorIdx, LocalDB.UpStateCar.COLOR))
 		{
 			uiOperateColor.transform.Find("Icon/Price").GetComponent<Text>().text = "0";
 			
@@ -333,7 +329,7 @@ public class Garage_ModShop : MonoBehaviour
 		}
 		else
 		{
-			if (i2 > 9)
+			if (colorIdx > 9)
 			{
 				uiOperateColor.transform.Find("Icon/Price").GetComponent<Text>().text = "10";
 				
@@ -490,7 +486,7 @@ public class Garage_ModShop : MonoBehaviour
 			
 			WheelItems[j].GetComponent<Image>().sprite = XGlobal.instance.carWheelImgs[WheelIndexBybtn(j)];
 			
-			WheelItems[j].transform.Find("Image").gameObject.SetActive(false);
+			WheelItems[j].Find("Image").gameObject.SetActive(false);
 		}
 		
 		for (int j = WheelSpriteIdx.Length, len = WheelItems.Length; j < len; j++)
@@ -517,12 +513,12 @@ public class Garage_ModShop : MonoBehaviour
 	{
 		for (int j = 0; j < WheelItems.Length; j++)
 		{
-			WheelItems[j].transform.Find("Image").gameObject.SetActive(false);
+			WheelItems[j].Find("Image").gameObject.SetActive(false);
 		}
 
 		CurSelectIdx = BtnIndexbyWheel(value);
 		
-		WheelItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
+		WheelItems[CurSelectIdx].Find("Image").gameObject.SetActive(true);
 
 		int i = WheelIndexBybtn(CurSelectIdx);
 		
@@ -553,12 +549,12 @@ public class Garage_ModShop : MonoBehaviour
 	{
 		for (int j = 0; j < WheelItems.Length; j++)
 		{
-			WheelItems[j].transform.Find("Image").gameObject.SetActive(false);
+			WheelItems[j].Find("Image").gameObject.SetActive(false);
 		}
 
 		CurSelectIdx = button.bindData.intValue;
 		
-		WheelItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
+		WheelItems[CurSelectIdx].Find("Image").gameObject.SetActive(true);
 
 		int i = WheelIndexBybtn(button.bindData.intValue);
 		
@@ -696,7 +692,7 @@ public class Garage_ModShop : MonoBehaviour
 			
 			TailItems[j].GetComponent<Image>().sprite = XGlobal.instance.carSpoilerImgs[TailIndexBybtn(j)];
 			
-			TailItems[j].transform.Find("Image").gameObject.SetActive(false);
+			TailItems[j].Find("Image").gameObject.SetActive(false);
 		}
 
 		for (int j = TailSpriteIdx.Length, len = TailItems.Length; j < len; j++)
@@ -722,11 +718,11 @@ public class Garage_ModShop : MonoBehaviour
 	private void OnTailSelectInit(int value)
 	{
 		for (int j = 0; j < TailItems.Length; j++)
-			TailItems[j].transform.Find("Image").gameObject.SetActive(false);
+			TailItems[j].Find("Image").gameObject.SetActive(false);
 
 		CurSelectIdx = BtnIndexbyTail(value);
 		
-		TailItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
+		TailItems[CurSelectIdx].Find("Image").gameObject.SetActive(true);
 
 		int i = TailIndexBybtn(CurSelectIdx);
 
@@ -757,11 +753,11 @@ public class Garage_ModShop : MonoBehaviour
 	private void OnTailSelected(UIButton button)
 	{
 		for (int j = 0; j < TailItems.Length; j++)
-			TailItems[j].transform.Find("Image").gameObject.SetActive(false);
+			TailItems[j].Find("Image").gameObject.SetActive(false);
 
 		CurSelectIdx = button.bindData.intValue;
 		
-		TailItems[CurSelectIdx].transform.Find("Image").gameObject.SetActive(true);
+		TailItems[CurSelectIdx].Find("Image").gameObject.SetActive(true);
 
 		int i = TailIndexBybtn(button.bindData.intValue);
 
@@ -874,8 +870,6 @@ public class Garage_ModShop : MonoBehaviour
 
 		Car.transform.Find(childObjectName).gameObject.SetActive(false);
 		
-		childObjectName = string.Empty;
-		
 		if (index == 0)
 		{
 			childObjectName = "Tails/Tail";
@@ -903,9 +897,7 @@ public class Garage_ModShop : MonoBehaviour
 			return;
 		}
 		
-		string childObjectName = string.Empty;
-		
-		childObjectName = "Tails/Tail";
+		string childObjectName = "Tails/Tail";
 		
 		Car.transform.Find(childObjectName).gameObject.SetActive(false);
 		
@@ -939,8 +931,6 @@ public class Garage_ModShop : MonoBehaviour
 
 		Car.transform.Find(childObjectName).gameObject.SetActive(false);
 		
-		childObjectName = string.Empty;
-		
 		if (index == 0)
 		{
 			childObjectName = "Wheels/Wheel";
@@ -966,9 +956,7 @@ public class Garage_ModShop : MonoBehaviour
 			return;
 		}
 		
-		string childObjectName = string.Empty;
-
-		childObjectName = "Wheels/Wheel";
+		string childObjectName = "Wheels/Wheel";
 		
 		Car.transform.Find(childObjectName).gameObject.SetActive(false);
 		
@@ -1159,12 +1147,10 @@ public class Garage_ModShop : MonoBehaviour
 
 	private void InitWheelData()
 	{
-		GameObject CurCar =  XGameConfigs.instance.cars[garageMain.curCarIdx].standard as GameObject;
+		GameObject CurCar =  XGameConfigs.instance.cars[garageMain.curCarIdx].standard;
 		
 		int size = CurCar.transform.Find("Wheels").childCount;
 
-		WheelSpriteIdx = null;
-		
 		WheelSpriteIdx = new int[size];
 		
 		WheelSpriteIdx[0] = 0;
@@ -1233,12 +1219,10 @@ public class Garage_ModShop : MonoBehaviour
 
 	private void InitTailData()
 	{
-		GameObject CurCar =  XGameConfigs.instance.cars[garageMain.curCarIdx].standard as GameObject;
+		GameObject CurCar =  XGameConfigs.instance.cars[garageMain.curCarIdx].standard;
 
 		int size = CurCar.transform.Find("Tails").childCount;
 
-		TailSpriteIdx = null;
-		
 		TailSpriteIdx = new int[size];
 		
 		TailSpriteIdx[0] = 0;
